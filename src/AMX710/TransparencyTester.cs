@@ -93,6 +93,79 @@ public partial class TransparencyTester : subject
         numberOfMeas = 0;
     }
 
+    // Nazwy wartosci rejestru wg numerow (1-jezyk,2-prog przod,3-prog bok,4-miejscowosc,5-adres,6-port)
+    private static readonly string[] regNames = { "", "LANGUAGE", "PRG_PRZOD", "PRG_BOk", "CITY_NAME", "SKP_NAME", "PORT_NAME" };
+
+    /// <summary>
+    /// Metoda otwierajaca (tworzaca) klucz rejestru programu
+    /// </summary>
+    /// <returns>Status operacji</returns>
+    private bool RegInit()
+    {
+        ComRegKey = Registry.CurrentUser.CreateSubKey("Software\\AMX710");
+        return ComRegKey != null;
+    }
+
+    /// <summary>
+    /// Metoda pobierajaca dana z rejestru (brak wartosci - zostaje domyslna)
+    /// </summary>
+    /// <param name="c">Numer danej</param>
+    public void getDataFromRegistry(int c)
+    {
+        string s = ComRegKey.GetValue(regNames[c]) as string;
+        if (s == null)
+        {
+            if (c == 6)
+            {
+                portName = "USB";
+            }
+            return;
+        }
+
+        switch (c)
+        {
+            case 1: { language = Array.IndexOf(new string[] { "polski", "english", "deutsch" }, s); break; }
+            case 2: { prgPrzod = float.Parse(s); break; }
+            case 3: { prgBok = float.Parse(s); break; }
+            case 4: { city = s; break; }
+            case 5: { address = s; break; }
+            case 6: { portName = s; break; }
+        }
+    }
+
+    /// <summary>
+    /// Metoda zapisujaca dana do rejestru
+    /// </summary>
+    /// <param name="c">Numer danej</param>
+    /// <param name="s">Wartosc</param>
+    public void setDataToRegistry(int c, string s)
+    {
+        ComRegKey.SetValue(regNames[c], s, RegistryValueKind.String);
+    }
+
+    /// <summary>
+    /// Metoda wczytujaca pomiary z pliku .amx (w wierszu jeden pomiar: rodzaj szyby | wartosc * 10 << 16)
+    /// </summary>
+    /// <param name="fileName">Nazwa pliku</param>
+    /// <returns>Prawda jesli plik zawiera pomiary</returns>
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool readData(string fileName)
+    {
+        string[] linie = System.IO.File.ReadAllLines(fileName);
+        uint[] p = new uint[10];
+        bool[] bp = new bool[10];
+
+        for (int i = 0; (i < linie.Length) && (i < 10); i++)
+        {
+            bp[i] = uint.TryParse(linie[i].Trim(), out p[i]);
+        }
+
+        NowePomiary(true, p[0], p[1], p[2], p[3], p[4], p[5], p[6], p[7], p[8], p[9], bp[0], bp[1], bp[2], bp[3], bp[4], bp[5], bp[6], bp[7], bp[8], bp[9]);
+        setDataSource(1);
+
+        return numberOfMeas > 0;
+    }
+
     /// <summary>
     /// Metoda zapisujaca dane do rejestru
     /// </summary>

@@ -307,6 +307,7 @@ namespace AMX710_New
                     msgOpenNewFile = "Wszystkie dotychczasowe dane zostana utracone.\r\nCzy kontynuować?";
                     msgQuestion = "Pytanie";
                     pomiarText = "Pomiar";
+                    Ferror_nosamples = "Plik nie zawiera pomiarów.";
                     break; 
                 //case 1 -> ENG
                 case 1:
@@ -348,6 +349,7 @@ namespace AMX710_New
                     errorMsgText3 = "Mileage out of range.";
                     msgOpenNewFile = "Any previous data will be lost.\r\nDo you want to continue?";
                     msgQuestion = "Question";
+                    Ferror_nosamples = "The file contains no measurements.";
                     break;//english 
                 //case 2 -> GER
                 case 2:
@@ -389,6 +391,7 @@ namespace AMX710_New
                     msgOpenNewFile = "Smätliche bisherige angaben werden verloren gehen.\r\n Fortfahren?";
                     msgQuestion = "Frage";
                     pomiarText = "Messung";
+                    Ferror_nosamples = "Die Datei enthält keine Messungen.";
                     break;//german
                 default:
                     break;
@@ -553,7 +556,11 @@ namespace AMX710_New
             // amxSerialPort
             // 
             this.amxSerialPort.BaudRate = 19200;
-            this.amxSerialPort.ReceivedBytesThreshold = 3;
+            try
+            {
+                this.amxSerialPort.ReceivedBytesThreshold = 3;
+            }
+            catch (NotImplementedException) { } // Mono nie obsluguje progu odbioru
             this.amxSerialPort.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(this.amxSerialPort_DataReceived);
             // 
             // NoDataTimer
@@ -775,7 +782,11 @@ namespace AMX710_New
             amxSerialPort.StopBits = StopBits.One;
             amxSerialPort.DataBits = 8;
             amxSerialPort.Parity = Parity.None;
-            amxSerialPort.ReceivedBytesThreshold = 1;    
+            try
+            {
+                amxSerialPort.ReceivedBytesThreshold = 1;    
+            }
+            catch (NotImplementedException) { } // Mono nie obsluguje progu odbioru
 
         }
 
@@ -1248,6 +1259,69 @@ namespace AMX710_New
                 resultsListView.EndUpdate();
                }            
             return ret;
+        }
+
+        private void setPortToRegistry()
+        {
+            a710.setPortName(portName);
+        }
+
+        private void pomiaryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            portName = a710.getPortName();
+            if (portName == "USB")
+            {
+                switch (a710.getMeas())
+                {
+                    case 0:
+                        newData = true;
+                        break;
+                    case 1:
+                        MessageBox.Show(informationText, information, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        break;
+                    case 2:
+                        MessageBox.Show(errorMsgText2, errorText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        break;
+                }
+                return;
+            }
+            try
+            {
+                amxSerialPort.PortName = portName;
+                amxSerialPort.Open();
+            }
+            catch
+            {
+                MessageBox.Show(errorMsgText, errorText, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+            RxBuff = null;
+            EnableInterface(false);
+            NoDataTimer.Start();
+            SendMsvRequest();
+        }
+
+        private void zapiszToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string nazwapliku = null;
+            string[] linie = new string[a710.getNumberOfMeas()];
+            int i;
+
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
+            for (i = 0; i < linie.Length; i++)
+            {
+                linie[i] = ((uint)a710.getMeasure(i).data).ToString();
+            }
+            nazwapliku = saveFileDialog1.FileName;
+            System.IO.File.WriteAllLines(nazwapliku, linie);
+            newData = false;
+            i = nazwapliku.LastIndexOf("\\");
+            additionToTitle = " - " + nazwapliku.Substring(i + 1);
+            toolStripStatusLabel1.Text = nazwapliku;
+            this.Text = deviceName + additionToTitle;
         }
 
         private void koniecToolStripMenuItem_Click(object sender, EventArgs e)
