@@ -580,6 +580,8 @@ namespace AMX710_New
             DialogResult result = printDialog1.ShowDialog();
             if (result == DialogResult.OK)
             {
+                // podglad pod Mono zostawia dokumentowi swoj kontroler - wydruk poszedlby do podgladu
+                printDocument1.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
                 printDocument1.Print();
             }
         }
