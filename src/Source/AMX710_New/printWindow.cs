@@ -580,8 +580,9 @@ namespace AMX710_New
             DialogResult result = printDialog1.ShowDialog();
             if (result == DialogResult.OK)
             {
-                // podglad pod Mono zostawia dokumentowi swoj kontroler - wydruk poszedlby do podgladu
-                printDocument1.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
+                // podglad pod Mono zostawia dokumentowi swoj kontroler - wydruk poszedlby do podgladu;
+                // zwykly StandardPrintController podglad znow podmienia na swoj
+                printDocument1.PrintController = new StandardPrintController();
                 printDocument1.Print();
             }
         }
