@@ -448,7 +448,7 @@ public partial class TransparencyTester : subject
                 measTab[numberOfMeas] = new measure();
                 measTab[numberOfMeas].glassType = type;
                 measTab[numberOfMeas].transparency = value;
-                measTab[numberOfMeas].@checked = true;
+                measTab[numberOfMeas].@checked = c;
                 measTab[numberOfMeas].data = data;
                 numberOfMeas = numberOfMeas + 1;
             }
@@ -473,7 +473,7 @@ public partial class TransparencyTester : subject
                 measTab[numberOfMeas] = new measure();
                 measTab[numberOfMeas].glassType = type;
                 measTab[numberOfMeas].transparency = value;
-                measTab[numberOfMeas].@checked = true;
+                measTab[numberOfMeas].@checked = c;
                 numberOfMeas = numberOfMeas + 1;
             }
         }

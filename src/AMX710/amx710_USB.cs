@@ -95,6 +95,7 @@ public class amx710_USB:amx710Comm
     {
         if (usbObj != null)
         {
+            usbClose();
             this.usbObj = null;
         }
 

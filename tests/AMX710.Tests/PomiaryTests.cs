@@ -59,6 +59,19 @@ namespace AMX710.Tests
         }
 
         [Fact]
+        public void Usb_PonownyUsbInitZamykaPoprzednieUrzadzenie()
+        {
+            Miernik("4096 72.5\n");
+            amx710_USB u = new amx710_USB();
+            Assert.True(u.usbInit());
+            UsbDevice poprzednie = Pole<UsbDevice>(u, "usbObj");
+
+            Assert.True(u.usbInit());
+            Assert.False(poprzednie.getStatus());
+            u.usbClose();
+        }
+
+        [Fact]
         public void Usb_BlednaSumaKontrolnaIBrakOdpowiedzi()
         {
             AmxMeter a = new AmxMeter();

@@ -27,6 +27,18 @@ namespace AMX710.Tests
         }
 
         [Fact]
+        public void Start_PortNoneWybieraPierwszyPortComLubUsb()
+        {
+            new TransparencyTester().setPortName("none");
+            string[] porty = System.IO.Ports.SerialPort.GetPortNames();
+
+            using (Form1 f = new Form1())
+            {
+                Assert.Equal(porty.Length > 0 ? porty[0] : "USB", Pole<AmxMeter>(f, "a710").getPortName());
+            }
+        }
+
+        [Fact]
         public void Rejestr_WartosciZapisaneOdczytujeNowaInstancja()
         {
             TransparencyTester t = new TransparencyTester();

@@ -59,6 +59,9 @@ namespace AMX710.Tests
             a.setCity("");
             a.setAMX710Comm(new amx710_USB());
             Assert.Equal(0, a.getMeas());
+            // Raport zaznacza pomiary wg listy okna glownego
+            a.setMeasureActive(0);
+            a.setMeasureActive(1);
 
             List<int> negatywny = Pasy(p, "Fraport_negatywny");
             List<int> pozytywny = Pasy(p, "Fraport_pozytywny");

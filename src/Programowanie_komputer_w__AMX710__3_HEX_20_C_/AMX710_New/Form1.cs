@@ -134,8 +134,10 @@ namespace AMX710_New
                 //zaznaczenie aktualnie wybranego portu w menu Opcje->COM 
                 if (a710.getPortName() == "none")
                 {
-                    ((ToolStripMenuItem)cOMToolStripMenuItem.DropDownItems[1]).Checked = true;
-                    a710.setPortName(cOMToolStripMenuItem.DropDownItems[1].Text);
+                    //pierwszy port COM, a bez portow COM - USB
+                    int i = cOMToolStripMenuItem.DropDownItems.Count > 1 ? 1 : 0;
+                    ((ToolStripMenuItem)cOMToolStripMenuItem.DropDownItems[i]).Checked = true;
+                    a710.setPortName(cOMToolStripMenuItem.DropDownItems[i].Text);
                 }
                 else
                 {
@@ -886,12 +888,16 @@ namespace AMX710_New
                 //sprawdzenie warunku zakończenia odbiierania pomiarów
                 if(RxBuff.Length >= 41)
                 {   
-                    this.Text = deviceName + "*";
-                    toolStripStatusLabel1.Text = "";
                     amxSerialPort.Close(); //zamykamy port by przypisać do niego usb
-                    NoDataTimer.Stop();
-                    DecodeData();                
-                    EnableInterface(true);
+                    //dalej w watku okna
+                    this.Invoke(new ShowDataTS(delegate
+                    {
+                        this.Text = deviceName + "*";
+                        toolStripStatusLabel1.Text = "";
+                        NoDataTimer.Stop();
+                        DecodeData();
+                        EnableInterface(true);
+                    }));
                 }
                 else
                 {
@@ -1335,7 +1341,10 @@ namespace AMX710_New
             bool uwaga;
             int i = 0;
 
-            openFileDialog1.ShowDialog();
+            if (openFileDialog1.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            {
+                return;
+            }
             if (String.IsNullOrEmpty(openFileDialog1.FileName) || openFileDialog1.FileName == "")
             {
                 return;

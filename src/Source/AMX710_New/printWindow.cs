@@ -548,6 +548,15 @@ namespace AMX710_New
 
             tekst = Fraport_podpisdiagnosty;
             e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 11), (float)(posy + 580 + (float)(line * 20) + ypoints), new StringFormat());
+
+            //zwolnienie obiektow GDI
+            aFont.Dispose();
+            aFontItalic.Dispose();
+            aFont2i.Dispose();
+            aFontTytul.Dispose();
+            aFont2Tytul.Dispose();
+            drawformat.Dispose();
+            blackPen.Dispose();
         }
         #endregion
 
