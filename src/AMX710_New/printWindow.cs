@@ -329,7 +329,7 @@ namespace AMX710_New
 
             float x = e.MarginBounds.Left;
             float bx = e.MarginBounds.Left;
-            float kko = e.MarginBounds.Right;
+            float prawyMargines = e.MarginBounds.Right;
 
             x = bx;
 
@@ -343,7 +343,7 @@ namespace AMX710_New
             aFont2Tytul = new Font("Arial", 16.0f, FontStyle.Bold);
 
             //margin to text  
-            kko = 260;
+            prawyMargines = 260;
 
             DateTime dt = DateTime.Now;
             tekst = "";
@@ -360,12 +360,12 @@ namespace AMX710_New
             
             if (s.getCity().Length != 0)
             {               
-                e.Graphics.DrawString((s.getCity()+" , "+tekst), aFont, Brushes.Black, (float)x + 450 , 120, new StringFormat());
+                e.Graphics.DrawString((s.getCity()+" , "+tekst), aFont, Brushes.Black, x + 450 , 120, new StringFormat());
             }
             else
             {
-                e.Graphics.DrawString(".............................................................", aFont, Brushes.Black, (float)x + 400, 120, new StringFormat());
-                e.Graphics.DrawString(Fraport_miastoidata, aFontItalic, Brushes.Black, (float)x + 430, 140, new StringFormat());
+                e.Graphics.DrawString(".............................................................", aFont, Brushes.Black, x + 400, 120, new StringFormat());
+                e.Graphics.DrawString(Fraport_miastoidata, aFontItalic, Brushes.Black, x + 430, 140, new StringFormat());
             }
             tekst = "";
             drawformat = new StringFormat();
@@ -378,44 +378,44 @@ namespace AMX710_New
             tekst += ".......................................................................\r\n";
             tekst += Fraport_pieczec1 + "\r\n";
             tekst += Fraport_pieczec2 + "\r\n";
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)x + 110, (float)(posy + 120), drawformat);
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 110, posy + 120, drawformat);
 
-            e.Graphics.DrawString(Fraport_tytul1, aFont2Tytul, Brushes.Black, (float)(x + 80), (float)(posy + 80 + ypoints), new StringFormat());
-            e.Graphics.DrawString(Fraport_tytul2, aFont2Tytul, Brushes.Black, (float)(x + 80), (float)(posy + 100 + ypoints), new StringFormat());
+            e.Graphics.DrawString(Fraport_tytul1, aFont2Tytul, Brushes.Black, x + 80, posy + 80 + ypoints, new StringFormat());
+            e.Graphics.DrawString(Fraport_tytul2, aFont2Tytul, Brushes.Black, x + 80, posy + 100 + ypoints, new StringFormat());
 
-            e.Graphics.DrawString(Fraport_danepojazdu, aFont2i, Brushes.Black, x, (float)(posy + 150 + ypoints), new StringFormat());
+            e.Graphics.DrawString(Fraport_danepojazdu, aFont2i, Brushes.Black, x, posy + 150 + ypoints, new StringFormat());
             tekst = Fraport_numer+"  "+s.getNumerRej();
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, (float)(posy + 170 + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 170 + ypoints, new StringFormat());
             tekst = Fraport_marka + "  " + s.getMarka();
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 350), (float)(posy + 170 + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 350, posy + 170 + ypoints, new StringFormat());
             tekst = Fraport_model + "  " + s.getModel();
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x ), (float)(posy + 190 + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 190 + ypoints, new StringFormat());
             if (s.getPrzebieg().ToString().Trim().Length != 0)
             {
                 tekst = Fraport_przebieg1 + " " + s.getPrzebieg().ToString() + "    " + Fraport_przebieg2;
-                e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 350), (float)(posy + 190 + ypoints), new StringFormat());
+                e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 350, posy + 190 + ypoints, new StringFormat());
             }
             else
             {
                 tekst = Fraport_przebieg1;
-                e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 350), (float)(posy + 190 + ypoints), new StringFormat());
+                e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 350, posy + 190 + ypoints, new StringFormat());
             }
 
             bool wyn = true;
 
             blackPen = new Pen(Color.Black, 2.0f);
             float height = 20;
-            tekst = @Fraport_rodzajszyby;
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 5), (float)(posy + 230 + ypoints), new StringFormat());
+            tekst = Fraport_rodzajszyby;
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 5, posy + 230 + ypoints, new StringFormat());
             tekst = "%";
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 405), (float)(posy + 230 + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 405, posy + 230 + ypoints, new StringFormat());
             tekst = Fraport_wyniktestu;
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 505), (float)(posy + 230 + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 505, posy + 230 + ypoints, new StringFormat());
 
-            e.Graphics.DrawRectangle(blackPen, x, (float)(posy + 230 + ypoints), 400 , height);
-            e.Graphics.DrawRectangle(blackPen,x + 400, (float)(posy + 230 + ypoints), 100 , height);
-            e.Graphics.DrawRectangle(blackPen,x + 500, (float)(posy + 230 + ypoints), 140 , height);
-            String passcheck="";
+            e.Graphics.DrawRectangle(blackPen, x, posy + 230 + ypoints, 400 , height);
+            e.Graphics.DrawRectangle(blackPen,x + 400, posy + 230 + ypoints, 100 , height);
+            e.Graphics.DrawRectangle(blackPen,x + 500, posy + 230 + ypoints, 140 , height);
+            String wartosc="";
 
             int line = 0;
             measure pomiar = new measure();
@@ -428,11 +428,11 @@ namespace AMX710_New
                 if (pomiar.@checked == false) continue;
 
                 bool check = true;
-                String zmienna = "";
+                String szyba = "";
 
-                if (pomiar.glassType == 4096)
+                if (pomiar.glassType == (int)AmxMeter.typyObiektu.przod)
                 {
-                    zmienna = Fraport_szybaprzednia;
+                    szyba = Fraport_szybaprzednia;
                     if (pomiar.transparency < s.getPrgPrzod())
                     {
                         check = false;
@@ -440,15 +440,15 @@ namespace AMX710_New
                 }
                 else
                 {
-                    if (pomiar.glassType == 8192 || pomiar.glassType == 16384)
+                    if (pomiar.glassType == (int)AmxMeter.typyObiektu.bok || pomiar.glassType == (int)AmxMeter.typyObiektu.bok2)
                     {
-                        if (pomiar.glassType == 8192)
+                        if (pomiar.glassType == (int)AmxMeter.typyObiektu.bok)
                         {
-                            zmienna = Fraport_szybaprawa;
+                            szyba = Fraport_szybaprawa;
                         }
-                        if (pomiar.glassType == 16384)
+                        if (pomiar.glassType == (int)AmxMeter.typyObiektu.bok2)
                         {
-                            zmienna = Fraport_szybalewa;
+                            szyba = Fraport_szybalewa;
                         }
                         if (pomiar.transparency < s.getPrgBok())
                         {
@@ -458,9 +458,9 @@ namespace AMX710_New
                     }
                     else
                     {
-                        if (pomiar.glassType == 32768)
+                        if (pomiar.glassType == (int)AmxMeter.typyObiektu.inny)
                         {
-                            zmienna = Fraport_szybainna;
+                            szyba = Fraport_szybainna;
                         }
                         else
                         {
@@ -470,37 +470,37 @@ namespace AMX710_New
                 }
 
                 test = pomiar.transparency;
-                passcheck = test.ToString();
+                wartosc = test.ToString();
 
                 if (check)
                 {
 
-                    tekst = zmienna;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 5), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
-                    tekst = passcheck;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 405), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
+                    tekst = szyba;
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 5, posy + 250 + line * 20 + ypoints, new StringFormat());
+                    tekst = wartosc;
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 405, posy + 250 + line * 20 + ypoints, new StringFormat());
                     tekst = Fraport_pozytywny;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 505), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 505, posy + 250 + line * 20 + ypoints, new StringFormat());
 
-                    e.Graphics.DrawRectangle(blackPen, xpoint, (float)(posy + 250 + (float)(line * 20) + ypoints), 400, height);
-                    e.Graphics.DrawRectangle(blackPen, xpoint + 400, (float)(posy + 250 + (float)(line * 20) + ypoints), 100 , height);
-                    e.Graphics.DrawRectangle(blackPen,xpoint + 500, (float)(posy + 250 + (float)(line * 20) + ypoints), 140 , height);
+                    e.Graphics.DrawRectangle(blackPen, xpoint, posy + 250 + line * 20 + ypoints, 400, height);
+                    e.Graphics.DrawRectangle(blackPen, xpoint + 400, posy + 250 + line * 20 + ypoints, 100 , height);
+                    e.Graphics.DrawRectangle(blackPen,xpoint + 500, posy + 250 + line * 20 + ypoints, 140 , height);
                    
                 }
                 else
                 {
                     wyn = false;
 
-                    tekst = zmienna;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 5), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
-                    tekst = passcheck;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 405), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
+                    tekst = szyba;
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 5, posy + 250 + line * 20 + ypoints, new StringFormat());
+                    tekst = wartosc;
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 405, posy + 250 + line * 20 + ypoints, new StringFormat());
                     tekst = Fraport_negatywny;
-                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(xpoint + 505), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
+                    e.Graphics.DrawString(tekst, aFont, Brushes.Black, xpoint + 505, posy + 250 + line * 20 + ypoints, new StringFormat());
 
-                    e.Graphics.DrawRectangle(blackPen, xpoint, (float)(posy + 250 + (float)(line * 20) + ypoints), 400, height);
-                    e.Graphics.DrawRectangle(blackPen, xpoint + 400, (float)(posy + 250 + (float)(line * 20) + ypoints), 100 , height);
-                    e.Graphics.DrawRectangle(blackPen, xpoint + 500, (float)(posy + 250 + (float)(line * 20) + ypoints), 140, height);
+                    e.Graphics.DrawRectangle(blackPen, xpoint, posy + 250 + line * 20 + ypoints, 400, height);
+                    e.Graphics.DrawRectangle(blackPen, xpoint + 400, posy + 250 + line * 20 + ypoints, 100 , height);
+                    e.Graphics.DrawRectangle(blackPen, xpoint + 500, posy + 250 + line * 20 + ypoints, 140, height);
                     
                 }
 
@@ -512,13 +512,13 @@ namespace AMX710_New
             test = s.getPrgPrzod();
             
             tekst = minPrzepuszczalnoscPrzodText + test.ToString("F2") + " %";
-            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, (float)(xpoint + 305), (float)(posy + 250 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, xpoint + 305, posy + 250 + line * 20 + ypoints, new StringFormat());
              test = s.getPrgBok();
             tekst = minPrzepuszczalnoscBokText + test.ToString("F2") + " %";
-            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, (float)(xpoint + 305), (float)(posy + 270 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, xpoint + 305, posy + 270 + line * 20 + ypoints, new StringFormat());
 
             tekst = Fraport_wyniktestuinfo;
-            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, (float)(xpoint + 395), (float)(posy + 290 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFontItalic, Brushes.Black, xpoint + 395, posy + 290 + line * 20 + ypoints, new StringFormat());
             if (wyn)
             {
                 tekst = Fraport_koncowywynikbadania + Fraport_pozytywny;
@@ -528,26 +528,26 @@ namespace AMX710_New
                 tekst = Fraport_koncowywynikbadania + Fraport_negatywny;
             }
             drawformat.Alignment = StringAlignment.Center;
-            e.Graphics.DrawString(tekst, aFontTytul, Brushes.Black, (float)(540), (float)(posy + 330 + (float)(line * 20) + ypoints), drawformat);
+            e.Graphics.DrawString(tekst, aFontTytul, Brushes.Black, 540, posy + 330 + line * 20 + ypoints, drawformat);
 
             tekst = Fraport_uwagidiagnosty;
-            e.Graphics.DrawString(tekst, aFont2i, Brushes.Black, (float)(x), (float)(posy + 420 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont2i, Brushes.Black, x, posy + 420 + line * 20 + ypoints, new StringFormat());
             tekst = ".";
-            for (int i = (int)x; i < (int)kko; i++)
+            for (int i = (int)x; i < (int)prawyMargines; i++)
             {
                 tekst += ".";
             }
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x), (float)(posy + 440 + (float)(line * 20) + ypoints), new StringFormat());
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x), (float)(posy + 460 + (float)(line * 20) + ypoints), new StringFormat());
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x), (float)(posy + 480 + (float)(line * 20) + ypoints), new StringFormat());
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x), (float)(posy + 500 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 440 + line * 20 + ypoints, new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 460 + line * 20 + ypoints, new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 480 + line * 20 + ypoints, new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 500 + line * 20 + ypoints, new StringFormat());
 
             tekst = "................................................";
             
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x), (float)(posy + 560 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x, posy + 560 + line * 20 + ypoints, new StringFormat());
 
             tekst = Fraport_podpisdiagnosty;
-            e.Graphics.DrawString(tekst, aFont, Brushes.Black, (float)(x + 11), (float)(posy + 580 + (float)(line * 20) + ypoints), new StringFormat());
+            e.Graphics.DrawString(tekst, aFont, Brushes.Black, x + 11, posy + 580 + line * 20 + ypoints, new StringFormat());
 
             //zwolnienie obiektow GDI
             aFont.Dispose();
