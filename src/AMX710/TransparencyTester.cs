@@ -198,19 +198,18 @@ public partial class TransparencyTester : subject
     /// <param name="c">Numer jezyka</param>
     public virtual void setLanguage(int c)
     {
-        string aa = null; //deklaracja do przepisania zmiennej rejestru
+        string nazwaJezyka = " "; //deklaracja do przepisania zmiennej rejestru
 
-        // Przepisanie ze zmiennej 'c' do 'aa' numeru jezyka
-        aa = " ";
+        // Przepisanie ze zmiennej 'c' do 'nazwaJezyka' numeru jezyka
         switch (c)
         {
-            case 0: { aa = "polski"; break; }
-            case 1: { aa = "english"; break; }
-            case 2: { aa = "deutsch"; break; }
+            case 0: { nazwaJezyka = "polski"; break; }
+            case 1: { nazwaJezyka = "english"; break; }
+            case 2: { nazwaJezyka = "deutsch"; break; }
         }
 
         // Zapisanie do rejestru jezyka
-        ComRegKey.SetValue("LANGUAGE", aa, RegistryValueKind.String);
+        ComRegKey.SetValue("LANGUAGE", nazwaJezyka, RegistryValueKind.String);
 
         language = c;
     }
@@ -234,9 +233,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zawartosc zmiennej 'language'</returns>
     public virtual int getLanguage()
     {
-        int l;
-        l = language;
-        return l;
+        return language;
     }
 
     /// <summary>
@@ -271,9 +268,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zawartosc zmiennej 'city'</returns>
     public virtual string getCity()
     {
-        string c;
-        c = city;
-        return c;
+        return city;
     }
 
     /// <summary>
@@ -282,9 +277,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zawartosc zmiennej 'address'</returns>
     public virtual string getAddress()
     {
-        string c;
-        c = address;
-        return c;
+        return address;
     }
 
     /// <summary>
@@ -302,9 +295,7 @@ public partial class TransparencyTester : subject
     /// <returns>Numer rejestracyjny</returns>
     public virtual string getNumerRej()
     {
-        string n;
-        n = numerRejestracyjny;
-        return n;
+        return numerRejestracyjny;
     }
 
     /// <summary>
@@ -322,9 +313,7 @@ public partial class TransparencyTester : subject
     /// <returns>Marka pojazdu</returns>
     public virtual string getMarka()
     {
-        string s;
-        s = marka;
-        return s;
+        return marka;
     }
 
     /// <summary>
@@ -342,9 +331,7 @@ public partial class TransparencyTester : subject
     /// <returns>Nazwa modelu</returns>
     public virtual string getModel()
     {
-        string s;
-        s = model;
-        return s;
+        return model;
     }
 
     /// <summary>
@@ -362,9 +349,7 @@ public partial class TransparencyTester : subject
     /// <returns>Przebieg pojazdu</returns>
     public virtual int getPrzebieg()
     {
-        int l;
-        l = przebieg;
-        return l;
+        return przebieg;
     }
 
     /// <summary>
@@ -381,8 +366,7 @@ public partial class TransparencyTester : subject
     public virtual void setPrgPrzod(float c)
     {
         prgPrzod = c;
-        float a = c;
-        ComRegKey.SetValue("PRG_PRZOD", a.ToString(), RegistryValueKind.String);
+        ComRegKey.SetValue("PRG_PRZOD", c.ToString(), RegistryValueKind.String);
     }
 
     /// <summary>
@@ -391,9 +375,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zawartosc zmiennej 'prgPrzod'</returns>
     public virtual float getPrgPrzod()
     {
-        float c;
-        c = prgPrzod;
-        return c;
+        return prgPrzod;
     }
 
     /// <summary>
@@ -403,8 +385,7 @@ public partial class TransparencyTester : subject
     public virtual void setPrgBok(float c)
     {
         prgBok = c;
-        float a = c;
-        ComRegKey.SetValue("PRG_BOk", a.ToString(), RegistryValueKind.String);
+        ComRegKey.SetValue("PRG_BOk", c.ToString(), RegistryValueKind.String);
     }
 
     /// <summary>
@@ -413,9 +394,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zawartosc zmiennej 'prgBok'</returns>
     public virtual float getPrgBok()
     {
-        float c;
-        c = prgBok;
-        return c;
+        return prgBok;
     }
 
     /// <summary>
@@ -424,9 +403,7 @@ public partial class TransparencyTester : subject
     /// <returns>Liczba pomiarów</returns>
     public virtual int getNumberOfMeas()
     {
-        int ret;
-        ret = numberOfMeas;
-        return ret;
+        return numberOfMeas;
     }
 
     /// <summary>
@@ -544,9 +521,7 @@ public partial class TransparencyTester : subject
     /// <returns>Nazwa portu</returns>
     public string getPortName()
     {
-        string s;
-        s = portName;
-        return s;
+        return portName;
     }
 
     /// <summary>
@@ -597,9 +572,7 @@ public partial class TransparencyTester : subject
     /// <returns>Zrodlo pomiaru</returns>
     public sbyte getDataSource()
     {
-        sbyte ret;
-        ret = dataSource;
-        return ret;
+        return dataSource;
     }
 
     // obiekt czesci przesyłającej
@@ -618,12 +591,11 @@ public partial class TransparencyTester : subject
     {
         Byte[] sendBuffer = null;
         Byte[] receivedBuffer = null;
-        Byte[] buffer = null;
 
         UInt32 result;
         UInt32 result2;
-        UInt16 fme;
-        Double skey = -1;
+        UInt16 glassType;
+        Double value = -1;
 
         int i;
 
@@ -644,20 +616,19 @@ public partial class TransparencyTester : subject
                      sendBuffer[2] = (byte)'v';
                      sendBuffer[3] = (byte)'?';
                      sendBuffer[4] = (byte)';';
-                     buffer = sendBuffer;
                      if (comm != null)
                      {
-                         comm.sendData(buffer, 5);
+                         comm.sendData(sendBuffer, 5);
                      }
 
                      if (comm.getName() == "USB")
                      {
                          byte[] usbBuffer = new byte[41];
-                         int err = 0;
+                         int length = 0;
 
-                         comm.getData(usbBuffer, ref err);
+                         comm.getData(usbBuffer, ref length);
 
-                         if (err == 0)
+                         if (length == 0)
                          {
                              comm.usbClose();
                              return 1;
@@ -667,12 +638,12 @@ public partial class TransparencyTester : subject
 
                          byte checkSum=1;                         
 
-                         for (i = 0; i < err - 1; i++)
+                         for (i = 0; i < length - 1; i++)
                          {
                              checkSum = (byte)(checkSum + usbBuffer[i]);
                          }
 
-                        if (usbBuffer[err-1]!= checkSum)
+                        if (usbBuffer[length-1]!= checkSum)
                         {
                             // Błąd CRC
                             comm.usbClose();
@@ -692,21 +663,21 @@ public partial class TransparencyTester : subject
                              receivedBuffer = new byte[4];
                              // Pomiar
                              
-                             fme = 0;
+                             glassType = 0;
                              Array.Copy(usbBuffer, i * 2 * 2, receivedBuffer, 0, 2 * 2);
 
-                             skey = 0.1 * ((Int32)receivedBuffer[0] + (Int32)receivedBuffer[1] * 256);
-                             fme = (ushort)((Int32)receivedBuffer[2] + (Int32)receivedBuffer[3] * 256);
+                             value = 0.1 * (receivedBuffer[0] + receivedBuffer[1] * 256);
+                             glassType = (ushort)(receivedBuffer[2] + receivedBuffer[3] * 256);
 
                              result = 0;
                              result2 = 0;
 
-                             result = (uint)fme + result;
-                             result2 = (UInt32)(skey * 100) / 10;
+                             result = glassType + result;
+                             result2 = (UInt32)(value * 100) / 10;
 
                              result = result | (result2 << 16);
                                // Zapisanie pomiaru do struktury
-                               this.addMeasure((int)(((Int32)fme)), (float)skey, false, (int)result);
+                               this.addMeasure(glassType, (float)value, false, (int)result);
                          }
 
                          setDataSource(2);
@@ -897,14 +868,13 @@ public partial class TransparencyTester : subject
 
                 if (number != 0)
                 {
-                    tempD = (float)(double)((number & 0xFFFF0000) >> 16);
+                    tempD = (number & 0xFFFF0000) >> 16;
                     tempD = tempD / 10;
                     this.addMeasure((int)number & 0xFFFF, (float)tempD, true, (int)number);
                 }
             }
         }
 
-        bool ret2 = err;
-        return ret2;
+        return err;
     }
 }

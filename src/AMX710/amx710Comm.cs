@@ -16,8 +16,7 @@ public class amx710Comm
 
     virtual public bool usbInit()
     {
-        bool utest = false;
-        return utest;
+        return false;
     }
     /// <summary>
     /// Virtual method to send data to meter

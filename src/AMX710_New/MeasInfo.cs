@@ -1,5 +1,3 @@
-using System;
-
 namespace AMX710_New
 {
     /// <summary>
@@ -20,7 +18,7 @@ namespace AMX710_New
         /// </summary>
         public double MeasurementValueGet()
         {
-            return 0.1 * ((Int32)dane[0] + (Int32)dane[1] * 256);
+            return 0.1 * (dane[0] + dane[1] * 256);
         }
 
         /// <summary>
@@ -28,7 +26,7 @@ namespace AMX710_New
         /// </summary>
         public ushort MeasurementObjectGet()
         {
-            return (ushort)((Int32)dane[2] + (Int32)dane[3] * 256);
+            return (ushort)(dane[2] + dane[3] * 256);
         }
     }
 }
