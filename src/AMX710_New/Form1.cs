@@ -164,8 +164,7 @@ namespace AMX710_New
             setLanguage(s.getLanguage());
 
             //Przebieg
-            int value = s.getPrzebieg();                                
-            przebiegTextBox.Text = value.ToString();
+            przebiegTextBox.Text = s.getPrzebieg().ToString();
             
             //Typ i model, marka, numer rejestracyjny
             TypModel.Text = s.getModel();
@@ -177,10 +176,8 @@ namespace AMX710_New
 
             //Pomiary
                 showMeasures();                
-                System.Drawing.Point listLocation = new Point(3, (labelOpis.Height + 40));
-                resultsListView.Location = listLocation;
-                System.Drawing.Point panelLocation = new Point(710, labelOpis.Height + 40);
-                panel1.Location = panelLocation;
+                resultsListView.Location = new Point(3, labelOpis.Height + 40);
+                panel1.Location = new Point(710, labelOpis.Height + 40);
 
           
         }
@@ -223,22 +220,18 @@ namespace AMX710_New
                     {
                         case (int)AmxMeter.typyObiektu.przod:
                             {
-                                float temp = s.getPrgPrzod();
-
-                                szyba = Flistitem_szybaprzednia + temp.ToString() + " %)";
+                                szyba = Flistitem_szybaprzednia + s.getPrgPrzod().ToString() + " %)";
 
                                 break;
                             }
                         case (int)AmxMeter.typyObiektu.bok:
                             {
-                                float temp = s.getPrgBok();
-                                szyba = Flistitem_szybaprawa + temp.ToString() + " %)";
+                                szyba = Flistitem_szybaprawa + s.getPrgBok().ToString() + " %)";
                                 break;
                             }
                         case (int)AmxMeter.typyObiektu.bok2:
                             {
-                                float temp = s.getPrgBok();
-                                szyba = Flistitem_szybalewa + temp.ToString() + " %)";
+                                szyba = Flistitem_szybalewa + s.getPrgBok().ToString() + " %)";
                                 break;
                             }
                         case (int)AmxMeter.typyObiektu.inny:
@@ -249,8 +242,7 @@ namespace AMX710_New
                     }
                     li.SubItems.Add(value.ToString("0.0") + " %");
                     li.SubItems.Add(szyba);
-                    int data = pom.data;
-                    li.SubItems.Add(data.ToString());
+                    li.SubItems.Add(pom.data.ToString());
                 }
                 else
                 {
@@ -819,7 +811,7 @@ namespace AMX710_New
             found = false;
             for (i = 0; (!found) && (i < endInd); i++)
             {
-                found = Object.Equals(e.ClickedItem, (ToolStripMenuItem)cOMToolStripMenuItem.DropDownItems[i]);
+                found = Object.Equals(e.ClickedItem, cOMToolStripMenuItem.DropDownItems[i]);
             }
             if (found)                 
             {
@@ -840,7 +832,7 @@ namespace AMX710_New
             }
             for (i = 0; (i < cOMToolStripMenuItem.DropDownItems.Count); i++)
             {
-                if (Object.Equals(e.ClickedItem, (ToolStripMenuItem)cOMToolStripMenuItem.DropDownItems[i]))
+                if (Object.Equals(e.ClickedItem, cOMToolStripMenuItem.DropDownItems[i]))
                 {
                     a710.setPortName(cOMToolStripMenuItem.DropDownItems[i].Text);
                 }
@@ -851,9 +843,7 @@ namespace AMX710_New
         {
             if (this.InvokeRequired)
             {
-                object[] temparegs = new object[1];
-                temparegs[0] = Enabled;
-                this.Invoke(new ChangeIface(this.EnableInterface), temparegs);
+                this.Invoke(new ChangeIface(this.EnableInterface), Enabled);
             }
             else
             {
@@ -869,7 +859,7 @@ namespace AMX710_New
             {
                 data = new byte[amxSerialPort.BytesToRead];
                 amxSerialPort.Read(data, 0, data.Length);
-                if ((data.Length == 3) && (((sbyte)data[0]) == '?') && (data[1] == '\r') && (data[2] == '\n'))
+                if ((data.Length == 3) && (data[0] == '?') && (data[1] == '\r') && (data[2] == '\n'))
                 {
                     SendMsvRequest();
                     return;
@@ -1025,8 +1015,7 @@ namespace AMX710_New
                     {
                         case (ushort)AmxMeter.typyObiektu.przod:
                             {
-                                float temp = a710.getPrgPrzod();
-                                szyba = Flistitem_szybaprzednia + temp.ToString() + " %)";
+                                szyba = Flistitem_szybaprzednia + a710.getPrgPrzod().ToString() + " %)";
                                 li.SubItems.Add(value.ToString("0.0") + " %");
                                 li.SubItems.Add(szyba);
                                 li.SubItems.Add(saveFileValue.ToString());
@@ -1034,8 +1023,7 @@ namespace AMX710_New
                             }
                         case (ushort)AmxMeter.typyObiektu.bok:
                             {
-                                float temp = a710.getPrgBok();
-                                szyba = Flistitem_szybaprawa + temp.ToString() + " %)";
+                                szyba = Flistitem_szybaprawa + a710.getPrgBok().ToString() + " %)";
                                 li.SubItems.Add(value.ToString("0.0") + " %");
                                 li.SubItems.Add(szyba);
                                 li.SubItems.Add(saveFileValue.ToString());
@@ -1043,8 +1031,7 @@ namespace AMX710_New
                             }
                         case (ushort)AmxMeter.typyObiektu.bok2:
                             {
-                                float temp = a710.getPrgBok();
-                                szyba = Flistitem_szybalewa + temp.ToString() + " %)";
+                                szyba = Flistitem_szybalewa + a710.getPrgBok().ToString() + " %)";
                                 li.SubItems.Add(value.ToString("0.0") + " %");
                                 li.SubItems.Add(szyba);
                                 li.SubItems.Add(saveFileValue.ToString());
@@ -1103,7 +1090,7 @@ namespace AMX710_New
         private bool NowePomiary(bool zpliku, uint p1, uint p2, uint p3, uint p4, uint p5, uint p6, uint p7, uint p8
         , uint p9, uint p10, bool bp1, bool bp2, bool bp3, bool bp4, bool bp5, bool bp6, bool bp7, bool bp8, bool bp9, bool bp10)
         {
-            uint skanunek;
+            uint pomiar;
 
             bool ret = true;   
             bool zle;
@@ -1171,67 +1158,64 @@ namespace AMX710_New
                         break;
                     nowaOdp = new ListViewItem((pomiarText + " " + (licznik + 1).ToString()), 0);
                     nowaOdp.Checked = true;
-                    skanunek = 0;
+                    pomiar = 0;
                     switch (licznik)
                     {
                         case 0:
-                            skanunek = p1;
+                            pomiar = p1;
                             break;
                         case 1:
-                            skanunek = p2;
+                            pomiar = p2;
                             break;
                         case 2:
-                            skanunek = p3;
+                            pomiar = p3;
                             break;
                         case 3:
-                            skanunek = p4;
+                            pomiar = p4;
                             break;
                         case 4:
-                            skanunek = p5;
+                            pomiar = p5;
                             break;
                         case 5:
-                            skanunek = p6;
+                            pomiar = p6;
                             break;
                         case 6:
-                            skanunek = p7;
+                            pomiar = p7;
                             break;
                         case 7:
-                            skanunek = p8;
+                            pomiar = p8;
                             break;
                         case 8:
-                            skanunek = p9;
+                            pomiar = p9;
                             break;
                         case 9:
-                            skanunek = p10;
+                            pomiar = p10;
                             break;
                     }
-                    if (skanunek != 0)
+                    if (pomiar != 0)
                     {
-                        temp = (UInt32)((skanunek & (0xffff0000)) >> 16);
+                        temp = (pomiar & 0xffff0000) >> 16;
                         temp = (float)(temp / 10.0);
                         if (a710 != null)
                         {
-                            a710.addMeasure(((int)skanunek & 0xffff), temp, true, (int)skanunek);
+                            a710.addMeasure(((int)pomiar & 0xffff), temp, true, (int)pomiar);
                         }                        
                         szyba = "";
-                        switch (skanunek & 0xffff)
+                        switch (pomiar & 0xffff)
                         {
                             case (UInt16)AmxMeter.typyObiektu.przod:
                                 {
-                                    float temp2 = s.getPrgPrzod();
-                                    szyba = Flistitem_szybaprzednia + temp2.ToString() + " %)";
+                                    szyba = Flistitem_szybaprzednia + s.getPrgPrzod().ToString() + " %)";
                                     break;
                                 }
                             case (UInt16)AmxMeter.typyObiektu.bok:
                                 {
-                                    float temp2 = s.getPrgBok();
-                                    szyba = Flistitem_szybaprawa + temp2.ToString() + " %)";
+                                    szyba = Flistitem_szybaprawa + s.getPrgBok().ToString() + " %)";
                                     break;
                                 }
                             case (UInt16)AmxMeter.typyObiektu.bok2:
                                 {
-                                    float temp2 = s.getPrgBok();
-                                    szyba = Flistitem_szybalewa + temp2.ToString() + " %)";
+                                    szyba = Flistitem_szybalewa + s.getPrgBok().ToString() + " %)";
                                     break;
                                 }
                             case (UInt16)AmxMeter.typyObiektu.inny:
@@ -1250,8 +1234,7 @@ namespace AMX710_New
                         }
                         nowaOdp.SubItems.Add(temp.ToString("0.0") + " %");
                         nowaOdp.SubItems.Add(szyba);
-                        UInt32 tempe = skanunek;
-                        nowaOdp.SubItems.Add(tempe.ToString());
+                        nowaOdp.SubItems.Add(pomiar.ToString());
                     }
                     else
                     {
@@ -1397,10 +1380,7 @@ namespace AMX710_New
 
             pWin.print();
             pWin.Show();
-            System.Drawing.Point location = this.Location;
-            System.Drawing.Point p = this.Location;
-            System.Drawing.Point k = new System.Drawing.Point(p.X + 150, location.Y + 200);
-            pWin.Location = k;
+            pWin.Location = new System.Drawing.Point(this.Location.X + 150, this.Location.Y + 200);
             pWin.Visible = true;
             pWin.TopMost = true;
 
@@ -1416,10 +1396,7 @@ namespace AMX710_New
         private void parametryToolStripMenuItem_Click(object sender, EventArgs e)
         {
             sWin.Show();
-            System.Drawing.Point location = this.Location;
-            System.Drawing.Point p = this.Location;
-            System.Drawing.Point k = new System.Drawing.Point(p.X + 150, location.Y + 200);
-            sWin.Location = k;
+            sWin.Location = new System.Drawing.Point(this.Location.X + 150, this.Location.Y + 200);
             sWin.Visible = true;
         }
 
@@ -1431,10 +1408,7 @@ namespace AMX710_New
         private void oProgramieToolStripMenuItem_Click(object sender, EventArgs e)
         {
             aWin.Show();
-            System.Drawing.Point location = this.Location;
-            System.Drawing.Point p = this.Location;
-            System.Drawing.Point k = new System.Drawing.Point(p.X + 150, location.Y + 200);
-            aWin.Location = k;
+            aWin.Location = new System.Drawing.Point(this.Location.X + 150, this.Location.Y + 200);
             aWin.Visible = true;
         }
 
