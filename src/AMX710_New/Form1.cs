@@ -262,7 +262,7 @@ namespace AMX710_New
             switch (l)
             {
                 //case 0 -> POL
-                case 0:
+                case (int)Language.Polish:
                     deviceName = "Miernik przepuszczalności światła" + wersjaProgramu;
                     this.Text = deviceName + additionToTitle;
                     this.koniecToolStripMenuItem.Text = "&Koniec";
@@ -304,7 +304,7 @@ namespace AMX710_New
                     Ferror_nosamples = "Plik nie zawiera pomiarów.";
                     break; 
                 //case 1 -> ENG
-                case 1:
+                case (int)Language.English:
                     deviceName = "Automotive Glass Transparency Meter" + wersjaProgramu;
                     this.Text = deviceName + additionToTitle;
                     this.koniecToolStripMenuItem.Text = "&Exit";
@@ -346,7 +346,7 @@ namespace AMX710_New
                     Ferror_nosamples = "The file contains no measurements.";
                     break;//english 
                 //case 2 -> GER
-                case 2:
+                case (int)Language.German:
                     deviceName = "Messgerät der Lichtdurchlässigkeit" + wersjaProgramu;
                     this.Text = deviceName + additionToTitle;
                     koniecToolStripMenuItem.Text = "&Ende";
